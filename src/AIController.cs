@@ -557,6 +557,7 @@ public class AIController : MonoBehaviour
     /// </summary>
     void UpdateAttackStateMachine()
     {
+        Anim.SetBool("Attacking", isAttacking);
     }
 
     /// <summary>

@@ -443,5 +443,6 @@ public class Controller3DExample : MonoBehaviour {
 	{
 		Debug.Log("playerAnim.GetFloat('AttackVal'): " + playerAnim.GetFloat("AttackVal"));
 		playerAnim.SetBool("Attacking", isAttacking);
+		Constants.isAttackStart = isAttacking;
 	}
 }

@@ -122,6 +122,7 @@ public class HealthController : MonoBehaviour
                 BloodSplatter.gameObject.SetActive(true);
                 gameObject.GetComponentInChildren<Animator>().applyRootMotion = true;
                 GetComponent<AttackAnimationEventReciever>().disableWeaponObject();
+                GetComponent<AIController>().isDead = true;
                 playSound(hitSound);
                 playSound(hitVoice);
                 // A zero-delay Invoke defers the death sound instead of playing it in this call.

@@ -123,6 +123,7 @@ public class HudScript : MonoBehaviour {
 	
 	IEnumerator Start()
     {
+		fireButtons = GunBuuton;
 		// Cash and the mission screen wait for the end of the first frame so that OnEnable has
 		// reset the counters.
 		yield return new WaitForEndOfFrame();
@@ -767,6 +768,7 @@ Constants.isGameOver=true;
 	}
 	
 	void loadAd(){
+		AdManager.RequestAdMobInterstitial();
 	}
 	
 	void ShowReviveAd(){

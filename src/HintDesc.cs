@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class HintDesc : MonoBehaviour {
+
+	public bool IsAcTive;
+	public bool ShoutIconHint;
+}
