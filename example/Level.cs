@@ -120,7 +120,7 @@ public class Level
 		Controller.SuperMoveButton = SuperMoveButton;
 		Controller.playerAnim = HeroAnim;
 		Controller.runThreshold = 0.5f;
-		Controller.footsteps = Hero.GetComponent<AudioSource>();
+		Controller.footsteps = Hero.AddComponent<AudioSource>();
 		Controller.characterControllerCenterSource = Hero.transform;
 		Controller.SuperMoveBar = Make("Super move bar", "Untagged", Hud.transform.position, Hud.transform).AddComponent<tk2dUIProgressBar>();
 		Controller.sinktohide = Sink;

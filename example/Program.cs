@@ -30,10 +30,8 @@ public static class Program
 
 	static void Shoot(GameObject enemy)
 	{
-		// The screen point over the enemy, one pixel a world unit from the camera's centre.
-		Transform camera = Camera.main.transform;
-		Vector3 at = enemy.transform.position - camera.position;
-		Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(at.x, Vector3.Dot(at, camera.rotation * Vector3.up)) } };
+		Vector3 at = Camera.main.WorldToScreenPoint(enemy.transform.position);
+		Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(at.x, at.y) } };
 		Play(0.1f);
 	}
 

@@ -12,16 +12,15 @@ using Xunit;
 static class Scene
 {
 	public static StringWriter Log;
+	// The game's own statics as a new run starts with them, taken before any test changes them.
+	static readonly FieldInfo[] statics = new[] { typeof(Constants), typeof(MoPubManager) }
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public)).Where(f => !f.IsLiteral).ToArray();
+	static readonly object[] initial = statics.Select(f => f.GetValue(null)).ToArray();
 
 	public static Level Load(Action before = null)
 	{
 		Engine.Reset();
-		foreach (Type type in new[] { typeof(Constants), typeof(MoPubManager) })
-		{
-			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public).Where(f => !f.IsLiteral))
-				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
-		}
+		for (int i = 0; i < statics.Length; i++) statics[i].SetValue(null, initial[i]);
 		Console.SetOut(Log = new StringWriter());
 		if (before != null) before();
 		return new Level();
@@ -34,6 +33,14 @@ static class Scene
 		Engine.Run(0.1f);
 		level.HudScript.onMissionContinuePressed();
 		return level;
+	}
+
+	/// <summary>A touch, for one frame, on the screen point over the world position.</summary>
+	public static void Tap(Vector3 position, TouchPhase phase)
+	{
+		Vector3 at = Camera.main.WorldToScreenPoint(position);
+		Input.touches = new[] { new Touch { phase = phase, position = new Vector2(at.x, at.y) } };
+		Engine.Frame();
 	}
 
 	public static void Press(MonoBehaviour target, string handler)

@@ -106,5 +106,11 @@ namespace UnityEngine
 			Quaternion r = transform.rotation;
 			return new Ray(transform.position + r * Vector3.right * position.x + r * Vector3.up * position.y, transform.forward);
 		}
+
+		/// <summary>The screen point whose ray passes through the world position: the inverse of ScreenPointToRay.</summary>
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			return Quaternion.Inverse(transform.rotation) * (position - transform.position);
+		}
 	}
 }
