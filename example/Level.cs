@@ -8,8 +8,8 @@ using UnityEngine;
 /// </summary>
 public class Level
 {
-	public GameObject Hero, Hud, Guard, StickGuard, Prisoner, Bonus, Checkpoint, Arrow, Avatar, Drone, Sink, Door, Tapjoy;
-	public GameObject HudItems, PausePanel, FailComplete, GunButton, KickButton, PunchButton, SuperMoveButton, CameraEffect, CameraEffect2;
+	public GameObject Hero, Guard, StickGuard, Prisoner, Bonus, Checkpoint, Arrow, Avatar, Drone, Sink, Door, Tapjoy;
+	public GameObject HudItems, PausePanel, FailComplete, GunButton, KickButton, PunchButton, SuperMoveButton;
 	public Controller3DExample Controller;
 	public HealthController HeroHealth;
 	public Animator HeroAnim;
@@ -109,11 +109,11 @@ public class Level
 		Hero.AddComponent<GunFire>();
 		Controller = Hero.AddComponent<Controller3DExample>();
 
-		Hud = Make("HUD", "Untagged", Vector3.up * 1000);
-		Joystick = Make("Joystick", "Untagged", Hud.transform.position, Hud.transform).AddComponent<CNJoystick>();
-		KickButton = Button("Kick", Hud.transform);
-		PunchButton = Button("Punch", Hud.transform);
-		SuperMoveButton = Button("Super move", Hud.transform);
+		GameObject hud = Make("HUD", "Untagged", Vector3.up * 1000);
+		Joystick = Make("Joystick", "Untagged", hud.transform.position, hud.transform).AddComponent<CNJoystick>();
+		KickButton = Button("Kick", hud.transform);
+		PunchButton = Button("Punch", hud.transform);
+		SuperMoveButton = Button("Super move", hud.transform);
 		Controller.MovementJoystick = Controller.playerjoystick = Joystick;
 		Controller.KickButton = KickButton;
 		Controller.PunchButton = PunchButton;
@@ -122,23 +122,23 @@ public class Level
 		Controller.runThreshold = 0.5f;
 		Controller.footsteps = Hero.AddComponent<AudioSource>();
 		Controller.characterControllerCenterSource = Hero.transform;
-		Controller.SuperMoveBar = Make("Super move bar", "Untagged", Hud.transform.position, Hud.transform).AddComponent<tk2dUIProgressBar>();
+		Controller.SuperMoveBar = Make("Super move bar", "Untagged", hud.transform.position, hud.transform).AddComponent<tk2dUIProgressBar>();
 		Controller.sinktohide = Sink;
 		Controller.DoorToUnlock = Door;
 		BonusPickup pickup = Hero.AddComponent<BonusPickup>();
-		pickup.CashText = Make("Cash text", "Untagged", Hud.transform.position, Hud.transform).AddComponent<TextMesh>();
+		pickup.CashText = Make("Cash text", "Untagged", hud.transform.position, hud.transform).AddComponent<TextMesh>();
 		pickup.CashText.gameObject.SetActive(false);
 
 		// The HUD, its panels and the spawn manager.
-		HudScript = Hud.AddComponent<HudScript>();
+		HudScript = hud.AddComponent<HudScript>();
 		HudScript.player = Hero;
 		HudScript.person_body_mesh = Hero.AddComponent<SkinnedMeshRenderer>();
-		HudScript.spawnManager = Hud.AddComponent<StickManSpawnManager>();
-		Hud.AddComponent<tk2dUIManager>();
-		HudScript.hudItems = HudItems = Make("HUD items", "Untagged", Hud.transform.position, Hud.transform);
-		HudScript.pausePanel = PausePanel = Make("Pause panel", "Untagged", Hud.transform.position, Hud.transform);
-		HudScript.levelFailComplete = FailComplete = Make("Result panel", "Untagged", Hud.transform.position, Hud.transform);
-		HudScript.timepanel = Make("Time panel", "Untagged", Hud.transform.position, Hud.transform);
+		HudScript.spawnManager = hud.AddComponent<StickManSpawnManager>();
+		hud.AddComponent<tk2dUIManager>();
+		HudScript.hudItems = HudItems = Make("HUD items", "Untagged", hud.transform.position, hud.transform);
+		HudScript.pausePanel = PausePanel = Make("Pause panel", "Untagged", hud.transform.position, hud.transform);
+		HudScript.levelFailComplete = FailComplete = Make("Result panel", "Untagged", hud.transform.position, hud.transform);
+		HudScript.timepanel = Make("Time panel", "Untagged", hud.transform.position, hud.transform);
 		HudScript.TimerSprite = HudScript.timepanel.AddComponent<tk2dClippedSprite>();
 		HudScript.timerText = HudScript.timepanel.AddComponent<TextMesh>();
 		HudScript.txtCash = HudItems.AddComponent<TextMesh>();
@@ -147,17 +147,17 @@ public class Level
 		HudScript.KickButton = KickButton;
 		HudScript.SuperMove = SuperMoveButton;
 		HudScript.fistbutton = PunchButton;
-		HudScript.playerWin = Hud.AddComponent<AudioSource>();
-		HudScript.playerLoose = Hud.AddComponent<AudioSource>();
-		HudScript.levelUpSound = Hud.AddComponent<AudioSource>();
-		HudScript.MissionScreen = MissionScreen = Panel("Mission screen", Hud.transform);
-		HudScript.RateUs = RateUs = Panel("Rate us", Hud.transform);
-		HudScript.LevelUp = LevelUp = Panel("Level up", Hud.transform);
-		HudScript.EquipPanel = Panel("Equip", Hud.transform);
+		HudScript.playerWin = hud.AddComponent<AudioSource>();
+		HudScript.playerLoose = hud.AddComponent<AudioSource>();
+		HudScript.levelUpSound = hud.AddComponent<AudioSource>();
+		HudScript.MissionScreen = MissionScreen = Panel("Mission screen", hud.transform);
+		HudScript.RateUs = RateUs = Panel("Rate us", hud.transform);
+		HudScript.LevelUp = LevelUp = Panel("Level up", hud.transform);
+		HudScript.EquipPanel = Panel("Equip", hud.transform);
 		HudScript.levelUpScreenVal = LevelUp.gameObject.AddComponent<TextMesh>();
-		HudScript.cameraEffect = CameraEffect = Make("Win camera", "Untagged", new Vector3(0, 5, -10));
-		HudScript.cameraEffect2 = CameraEffect2 = Make("Fail camera", "Untagged", new Vector3(0, 5, -10), Hud.transform);
-		CameraEffect2.SetActive(false);
+		HudScript.cameraEffect = Make("Win camera", "Untagged", new Vector3(0, 5, -10));
+		HudScript.cameraEffect2 = Make("Fail camera", "Untagged", new Vector3(0, 5, -10), hud.transform);
+		HudScript.cameraEffect2.SetActive(false);
 		PausePanel.SetActive(false);
 		FailComplete.SetActive(false);
 
@@ -212,7 +212,7 @@ public class Level
 
 		foreach (GameObject g in roots)
 		{
-			if (g.tag != Constants.TANK3D_TAG_ENEMY && g != CameraEffect) g.SetActive(true);
+			if (g.tag != Constants.TANK3D_TAG_ENEMY && g != HudScript.cameraEffect) g.SetActive(true);
 		}
 	}
 }

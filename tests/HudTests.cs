@@ -211,7 +211,7 @@ public class HudTests
 	[Fact]
 	public void RateUsIsAskedOnlyFromLevelSixEveryThirdUntilRated()
 	{
-		foreach (int selected in new[] { 3, 7, 12 })
+		foreach (int selected in new[] { 3, 8, 12 })
 		{
 			Level level = Scene.Started(() => Constants.Selected_Level = selected);
 			PreferenceManager.HasRatedUs = selected == 12;

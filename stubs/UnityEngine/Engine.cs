@@ -19,8 +19,8 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		public const float frameTime = 0.02f;
-		public static double time { get; private set; }
-		public static int frameCount { get; private set; }
+		internal static double time { get; private set; }
+		internal static int frameCount { get; private set; }
 		static int phase;
 
 		/// <summary>Raised once a frame after Update, for plug-ins that advance with the frames.</summary>
