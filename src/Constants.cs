@@ -15,8 +15,8 @@ public static class Constants {
 	public static GAME_MODE SelectedGameMode = GAME_MODE.ESCAPE;
 
 	public static int Selected_Level = 1;
-	// The player's XP level as last shown; 0 means not yet known.
-	public static int level;
+	// The player's XP level as last shown, starting at the saved one.
+	public static int level = PreferenceManager.getXP_LEVEL();
 	public static int StarsEarned;
 	public static int FileCutRemains;
 	public static int cashcollected;

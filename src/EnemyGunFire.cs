@@ -1,13 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// A stick guard's gun: each shot is heard and hits the player.
+/// A stick guard's gun: each shot is heard and hits the guard's current target.
 /// </summary>
 public class EnemyGunFire : MonoBehaviour {
 
 	public void OnGunFired(float damage)
 	{
 		GetComponent<AudioSource>().Play();
-		GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER).GetComponent<HealthController>().getHitWithDamage(damage, 0);
+		HealthController target = GameObject.FindGameObjectWithTag(GetComponent<AIController>().Target_Tag).GetComponent<HealthController>();
+		if (target != null)
+		{
+			target.getHitWithDamage(damage, 0);
+		}
 	}
 }

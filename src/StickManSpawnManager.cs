@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The level's enemies: enables them when the mission starts, counts their deaths and hands their hits to
-/// GuardAlertbyPrisonerAI.
+/// The level's enemies: enables them when the mission starts, counts their deaths, stops the dead from chasing and
+/// hands their hits to GuardAlertbyPrisonerAI.
 /// </summary>
 public class StickManSpawnManager : MonoBehaviour {
 
@@ -28,5 +28,7 @@ public class StickManSpawnManager : MonoBehaviour {
 	{
 		// HudScript saves this as the survival score.
 		Constants.lastSurvKilled++;
+		// A dead guard stops choosing targets and chasing.
+		enemy.GetComponent<AIController>().isEnabled = false;
 	}
 }

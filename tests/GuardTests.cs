@@ -91,6 +91,23 @@ public class GuardTests
 	}
 
 	[Fact]
+	public void StickGuardShootsItsTargetNotTheHero()
+	{
+		Level level = Scene.Started();
+		GameObject inmate = new GameObject("Inmate");
+		inmate.tag = "Inmate";
+		inmate.AddComponent<Animator>();
+		HealthController inmateHealth = inmate.AddComponent<HealthController>();
+		inmate.transform.position = level.StickGuard.transform.position + Vector3.right * 3;
+		level.StickGuardAI.PrimaryTarget_Tag = "Inmate";
+		level.Hero.transform.position = new Vector3(-40, 0, 0);
+		level.StickGuardAI.AttractEnemy();
+		Engine.Run(4);
+		Assert.True(inmateHealth.health < 100);
+		Assert.Equal(100, level.HeroHealth.health);
+	}
+
+	[Fact]
 	public void Job08_GuardWatchesTvIsAttractedAndStopped()
 	{
 		Level level = Scene.Started();
@@ -168,6 +185,8 @@ public class GuardTests
 		Assert.True(level.GuardAI.hudOverride && level.GuardAI.Anim.GetBool("GotHit"));
 		Engine.Run(1.2f);
 		Assert.False(level.GuardAI.hudOverride);
+		level.Hero.transform.position = new Vector3(9, 0, -2);
+		level.GuardAI.AttractEnemy();
 		guard.getHitWithDamage(80, 0);
 		Engine.Run(0.1f);
 		Assert.True(guard.BloodSplatter.gameObject.activeSelf);
@@ -175,6 +194,9 @@ public class GuardTests
 		Assert.Contains(guard.DeathSound, level.Guard.GetComponent<AudioSource>().oneShots);
 		Assert.True(level.GuardAI.isDead);
 		Assert.Equal(1, Constants.lastSurvKilled);
+		level.Hero.transform.position = new Vector3(-5, 0, 5);
+		Engine.Run(0.5f);
+		Assert.NotEqual(level.Hero.transform.position, level.Guard.GetComponent<NavMeshAgent>().destination);
 
 		level.StickGuard.AddComponent<Yfixing>();
 		level.StickGuardAI.is_flying_enemy = true;

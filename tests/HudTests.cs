@@ -122,6 +122,8 @@ public class HudTests
 		level.HudScript.onBackPause();
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(level.PausePanel.activeSelf && !level.HudItems.activeSelf && !level.GunButton.activeSelf);
+		Scene.Tap(level.Guard.transform.position, TouchPhase.Began);
+		Assert.Equal(100, level.Guard.GetComponent<HealthController>().health);
 	}
 
 	[Fact]
@@ -169,10 +171,9 @@ public class HudTests
 		{
 			Constants.Selected_Level = 6;
 			Constants.StarsEarned = 3;
-			Constants.level = 1;
+			PreferenceManager.setXP(95);
 		});
 		PreferenceManager.setEscapeLevel(6);
-		PreferenceManager.setXP(95);
 		EnergyManager.UseEnergy();
 		level.HudScript.onCashPicked(20);
 		level.HudScript.lvlComplete(true);

@@ -93,7 +93,7 @@ namespace UnityEngine
 				if (m.started && m.enabled && m.gameObject.activeInHierarchy) Send(m, message);
 		}
 
-		/// <summary>One frame: Start, FixedUpdate, physics and triggers, Update, coroutines and Invoke calls, end of frame, destroys.</summary>
+		/// <summary>One frame: Start, FixedUpdate, physics and triggers (not at time scale 0), Update, coroutines and Invoke calls, end of frame, destroys.</summary>
 		public static void Frame()
 		{
 			frameCount++;
@@ -103,11 +103,15 @@ namespace UnityEngine
 				m.started = true;
 				if (Send(m, "Start") is IEnumerator routine) StartCoroutine(m, routine, "Start");
 			}
-			Broadcast("FixedUpdate");
-			foreach (Component c in objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.ToArray()))
-				c.Step(Time.deltaTime);
-			RunCoroutines(1);
-			CheckTriggers();
+			// The fixed step goes by scaled time, so none runs while time is stopped.
+			if (Time.timeScale > 0)
+			{
+				Broadcast("FixedUpdate");
+				foreach (Component c in objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.ToArray()))
+					c.Step(Time.deltaTime);
+				RunCoroutines(1);
+				CheckTriggers();
+			}
 			Broadcast("Update");
 			RunCoroutines(2);
 			foreach (Call call in invokes.ToArray())

@@ -102,7 +102,6 @@ namespace UnityEngine
 		public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 
 		public T GetComponentInParent<T>()
 		{
