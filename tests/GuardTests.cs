@@ -3,6 +3,15 @@ using Xunit;
 
 public class GuardTests
 {
+	static GameObject Target(string tag, Vector3 position)
+	{
+		GameObject target = new GameObject(tag);
+		target.tag = tag;
+		target.AddComponent<Animator>();
+		target.transform.position = position;
+		return target;
+	}
+
 	[Fact]
 	public void Job06_GuardPicksATargetSeesAndChases()
 	{
@@ -45,10 +54,7 @@ public class GuardTests
 	public void GuardTargetsTheNearerAndAnUnalertedOneGoesBack()
 	{
 		Level level = Scene.Load();
-		GameObject decoy = new GameObject("Decoy");
-		decoy.tag = "Decoy";
-		decoy.AddComponent<Animator>();
-		decoy.transform.position = new Vector3(30, 0, 0);
+		GameObject decoy = Target("Decoy", new Vector3(30, 0, 0));
 		level.GuardAI.PrimaryTarget_Tag = "Decoy";
 		level.HudScript.onMissionContinuePressed();
 		level.Hero.transform.position = new Vector3(5, 0, 0);
@@ -94,11 +100,7 @@ public class GuardTests
 	public void StickGuardShootsItsTargetNotTheHero()
 	{
 		Level level = Scene.Started();
-		GameObject inmate = new GameObject("Inmate");
-		inmate.tag = "Inmate";
-		inmate.AddComponent<Animator>();
-		HealthController inmateHealth = inmate.AddComponent<HealthController>();
-		inmate.transform.position = level.StickGuard.transform.position + Vector3.right * 3;
+		HealthController inmateHealth = Target("Inmate", level.StickGuard.transform.position + Vector3.right * 3).AddComponent<HealthController>();
 		level.StickGuardAI.PrimaryTarget_Tag = "Inmate";
 		level.Hero.transform.position = new Vector3(-40, 0, 0);
 		level.StickGuardAI.AttractEnemy();
