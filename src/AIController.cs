@@ -170,6 +170,11 @@ public class AIController : MonoBehaviour
         {
             float distFromTv = Vector3.Distance(gameObject.transform.position, TVposition.position);
         }
+        else
+        {
+            // With no TV there is nowhere to go, so the guard keeps its destination.
+            return;
+        }
 
         // The distance moved since the last call is used as the speed value; it is per frame, not
         // per second, so it changes with frame rate.

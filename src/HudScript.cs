@@ -153,11 +153,11 @@ public class HudScript : MonoBehaviour {
 	{
 		HealthController health = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER).GetComponent<HealthController>();
                 
-                // Health is added only while the player is alive and not full, but it may go past
-                // TotalHealth by up to val.
+                // Health is added only while the player is alive and not full, and stops at
+                // TotalHealth.
                 if (health.health != 0 && health.health < health.TotalHealth)
                 {
-                        health.health += val;
+                        health.health = Mathf.Min(health.health + val, health.TotalHealth);
                 }
         // This is a division of health by TotalHealth, and updateHealthBar expects a 0..1
         // fraction.
@@ -167,9 +167,9 @@ public class HudScript : MonoBehaviour {
 	public void onTimePicked(int val)
 	{
 		TimeToComplete_Timer = TimeToComplete_Timer + val;
-		// The bar drains at 1/seconds-left of its width per second, counted from where it stands
-		// now. With 30 seconds left plus 10 picked up, rate is 1/40.
-		rate = (1f / (TimeToComplete_Timer * 1f));
+		// The bar drains the width it has left over the seconds left. With 30 seconds left plus 10
+		// picked up and half the bar left, rate is 0.5/40.
+		rate = (i_timerBar / (TimeToComplete_Timer * 1f));
 
 	}	
 	
@@ -369,6 +369,10 @@ public class HudScript : MonoBehaviour {
 	public void gameOver()
 	{
 		Methods.resumeGame();
+		// The countdown stops with the level so it cannot run out into a second game over; revive
+		// starts it again.
+		if(timerRoutine!=null)
+		StopCoroutine(timerRoutine);
 		playerLoose.Play();
 		// Background music is restored five seconds after the loss sound starts, the same delay
 		// used on win and level-up.
@@ -748,6 +752,8 @@ Constants.isGameOver=true;
 			{
 				Enemy.GetComponent<AIController>().hudOverride = false;
 			}
+			// The game over's pending DisableAllEnemies would hide them in the revived game.
+			CancelInvoke("DisableAllEnemies");
 			StartCoroutine(Wait_Blinker());
 			// Both timers are restarted so that no second coroutine keeps counting the same value.
 			if(timerRoutine!=null)
@@ -760,9 +766,10 @@ Constants.isGameOver=true;
 									
 			i_timerBar = 1f;
 			// These are set after the new coroutines have started. Their first frame has already
-			// used timeToComplete, so from then on the count runs from 300 while the bar restarts
-			// full.
+			// used timeToComplete, so from then on the count runs from 300 and the bar, restarted
+			// full, drains over those 300 seconds.
 			TimeToComplete_Timer = 300;
+			rate = (i_timerBar / (TimeToComplete_Timer * 1f));
 			Invoke("loadAd",10);
 		}
 	}

@@ -79,7 +79,11 @@ public class NewGuidingArrow : MonoBehaviour {
                     else
                     {
                         agent.CalculatePath(targetObj.transform.position, path);
-                        transform.LookAt(path.corners[1]);
+                        // With fewer than two corners (no path found) the arrow keeps its heading.
+                        if (path.corners.Length > 1)
+                        {
+                            transform.LookAt(path.corners[1]);
+                        }
                         // Keep only yaw so the arrow stays level while facing the path's next
                         // corner.
                         transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0);
@@ -116,7 +120,10 @@ public class NewGuidingArrow : MonoBehaviour {
                         else
                         {
                             agent.CalculatePath(CurrentHint.transform.position, path);
-                            transform.LookAt(path.corners[1]);
+                            if (path.corners.Length > 1)
+                            {
+                                transform.LookAt(path.corners[1]);
+                            }
                             transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0);
                         }
 

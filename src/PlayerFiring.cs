@@ -11,7 +11,8 @@ public class PlayerFiring : MonoBehaviour
     {
     }
 
-    private void FixedUpdate()
+    // Touches are read once a frame, since a touch's Began phase lasts one frame.
+    private void Update()
     {
               for (int i = 0; i < Input.touchCount; i++)
         {
@@ -20,7 +21,8 @@ public class PlayerFiring : MonoBehaviour
                 // Only a touch's first frame fires; held or moving touches are ignored.
                 if (Input.GetTouch(i).phase == TouchPhase.Began)
                 {
-                    if (!Constants.IsGamePause)
+                    // Nothing fires while time is stopped, as in the back pause.
+                    if (!Constants.IsGamePause && Time.timeScale > 0)
                     {
                         Ray ray = Camera.main.ScreenPointToRay(new Vector3(Input.GetTouch(i).position.x,
                                                                             Input.GetTouch(i).position.y, 0));

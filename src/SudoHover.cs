@@ -43,8 +43,8 @@ public class SudoHover : MonoBehaviour
             // Offsets count from the current position, so restarting after a mid-swing stop shifts
             // the range.
             LeanTween.moveLocalY(gameObject, transform.localPosition.y - shakevalue, Random.Range(100, 200) / 100f).setLoopPingPong().setEase(LeanTweenType.easeInOutSine);
-            LeanTween.moveLocalX(gameObject, transform.localPosition.x - 1.5f * shakevalue, 2.0f).setLoopPingPong().setEase(LeanTweenType.easeInOutSine);
-            LeanTween.moveLocalZ(gameObject, transform.localPosition.z - 1.2f * shakevalue, 2.0f).setLoopPingPong().setEase(LeanTweenType.easeInOutSine);
+            LeanTween.moveLocalX(gameObject, transform.localPosition.x - .75f * shakevalue, Random.Range(100, 200) / 100f).setLoopPingPong().setEase(LeanTweenType.easeInOutSine);
+            LeanTween.moveLocalZ(gameObject, transform.localPosition.z - .6f * shakevalue, Random.Range(100, 200) / 100f).setLoopPingPong().setEase(LeanTweenType.easeInOutSine);
         }
     }
 }

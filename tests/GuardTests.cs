@@ -113,6 +113,8 @@ public class GuardTests
 	public void Job08_GuardWatchesTvIsAttractedAndStopped()
 	{
 		Level level = Scene.Started();
+		level.GuardAI.MovetoTVposition();
+		Engine.Run(0.1f);
 		level.GuardAI.TVposition = new GameObject("TV").transform;
 		level.GuardAI.TVposition.position = new Vector3(8, 0, 10);
 		level.GuardAI.MovetoTVposition();

@@ -82,6 +82,14 @@ public class HudTests
 		Assert.False(level.HudScript.playerLoose.isPlaying);
 		Engine.Run(1);
 		Assert.True(level.HudScript.playerLoose.isPlaying);
+		// A death before the time is up is the only game over.
+		level = Scene.Load();
+		level.HudScript.timeToComplete = 2;
+		Engine.Run(0.1f);
+		level.HudScript.onMissionContinuePressed();
+		level.HeroHealth.getHitWithDamage(100, 0);
+		Engine.Run(15);
+		Assert.Single(Scene.Log.ToString().Split('\n'), line => line.Contains("LevelFail"));
 	}
 
 	[Fact]
@@ -280,7 +288,7 @@ public class HudTests
 		Assert.Equal(MoPubManager.INTERSTITIAL_STATES.NOT_LOADED, MoPubManager.INTERSTITIAL_AD_STATE);
 		Engine.Run(9);
 		Assert.Equal(MoPubManager.INTERSTITIAL_STATES.LOADED, MoPubManager.INTERSTITIAL_AD_STATE);
-		Assert.True(level.HudScript.person_body_mesh.enabled);
+		Assert.True(level.HudScript.person_body_mesh.enabled && level.Guard.activeSelf);
 	}
 
 	[Fact]

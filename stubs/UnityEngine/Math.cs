@@ -169,6 +169,7 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Sqrt(float f) { return MathF.Sqrt(f); }
 		public static float Clamp01(float value) { return Math.Clamp(value, 0f, 1f); }
+		public static float Min(float a, float b) { return Math.Min(a, b); }
 	}
 
 	/// <summary>Seeded by InitState, so a run can be repeated.</summary>

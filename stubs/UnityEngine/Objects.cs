@@ -152,6 +152,8 @@ namespace UnityEngine
 		public void StopCoroutine(Coroutine routine) { Engine.coroutines.Remove(routine); }
 		public void StopCoroutine(string methodName) { Engine.coroutines.RemoveAll(c => c.owner == this && c.name == methodName); }
 
+		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(c => c.owner == this && c.name == methodName); }
+
 		public void Invoke(string methodName, float time)
 		{
 			Engine.invokes.Add(new Engine.Call { owner = this, name = methodName, due = Engine.time + time, frame = Engine.frameCount });
