@@ -43,7 +43,7 @@ public class AIController : MonoBehaviour
     public bool SmartEnemy = false;
     public float SneakThreshHold = 3f;
 
-    bool isDadge = true;
+    bool canDodge = true;
     public bool isNeedToChase = false;
     private float maximumDistance = 14.5f;
     private float minimumDistanceScale = 0.005f;
@@ -112,8 +112,8 @@ public class AIController : MonoBehaviour
         // Whichever of the player-tagged object and the primary target is closer becomes the
         // target, and a tie goes to the primary target. Both tags must resolve to an object or the
         // distance calls throw.
-        GameObject Primary_player = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER);
-        float target1_dist = Vector3.Distance(gameObject.transform.position, Primary_player.transform.position);
+        GameObject target1_player = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER);
+        float target1_dist = Vector3.Distance(gameObject.transform.position, target1_player.transform.position);
 
         GameObject target2_player = GameObject.FindGameObjectWithTag(PrimaryTarget_Tag);
         float target2_dist = Vector3.Distance(gameObject.transform.position, target2_player.transform.position);
@@ -121,7 +121,7 @@ public class AIController : MonoBehaviour
         if (target1_dist < target2_dist)
         {
             Target_Tag = Constants.TANK3D_TAG_PLAYER;
-            player = Primary_player;
+            player = target1_player;
         }
         else
         {
@@ -166,13 +166,9 @@ public class AIController : MonoBehaviour
     /// </summary>
     void MoveToTv()
     {
-        if (TVposition)
+        // With no TV there is nowhere to go, so the guard keeps its destination.
+        if (!TVposition)
         {
-            float distFromTv = Vector3.Distance(gameObject.transform.position, TVposition.position);
-        }
-        else
-        {
-            // With no TV there is nowhere to go, so the guard keeps its destination.
             return;
         }
 
@@ -188,11 +184,11 @@ public class AIController : MonoBehaviour
         {
             agent.SetDestination(TVposition.position);
         }
-        float direction = 2f;
+        float turnSpeed = 2f;
         // A Slerp factor of deltaTime * 2 closes about 3.3% of the remaining angle per frame at 60
         // fps (2/60), so the turn eases in rather than snapping.
         Quaternion rotationmatch = Quaternion.LookRotation(TVposition.position - gameObject.transform.position);
-        gameObject.transform.rotation = Quaternion.Slerp(gameObject.transform.rotation, rotationmatch, Time.deltaTime * direction);
+        gameObject.transform.rotation = Quaternion.Slerp(gameObject.transform.rotation, rotationmatch, Time.deltaTime * turnSpeed);
 
         // interval is shared with OldEnemyBehaviour; the Translate value is refreshed only on
         // every 10th step of that counter.
@@ -268,9 +264,9 @@ public class AIController : MonoBehaviour
                     Anim.SetBool("IsAngry", false);
                 }
 
-                float direction = 2f;
+                float turnSpeed = 2f;
                 Quaternion rotationmatch = Quaternion.LookRotation(player.transform.position - gameObject.transform.position);
-                gameObject.transform.rotation = Quaternion.Slerp(gameObject.transform.rotation, rotationmatch, Time.deltaTime * direction);
+                gameObject.transform.rotation = Quaternion.Slerp(gameObject.transform.rotation, rotationmatch, Time.deltaTime * turnSpeed);
 
 
                 if (interval % 10 == 0)
@@ -344,9 +340,9 @@ public class AIController : MonoBehaviour
         if (rayCastInterval % 2 == 0)
         {
             RaycastHit hit;
-            Vector3 eyeToyeTarget = (player.transform.position - RayCastPositions[0].transform.position);
+            Vector3 eyeToTarget = (player.transform.position - RayCastPositions[0].transform.position);
 
-            if (Physics.Raycast(RayCastPositions[0].transform.position, eyeToyeTarget + new Vector3(0, 1.0f, 0), out hit, 60))
+            if (Physics.Raycast(RayCastPositions[0].transform.position, eyeToTarget + new Vector3(0, 1.0f, 0), out hit, 60))
             {
                 GameObject who = hit.collider.gameObject;
                 float hitDistance = Vector3.Distance(RayCastPositions[0].transform.position, hit.point);
@@ -390,12 +386,8 @@ public class AIController : MonoBehaviour
         {
             RaycastHit hit;
 
-            Vector3 direction2 = transform.forward;
-
-            if (Physics.Raycast(RayCastPositions[0].transform.position, direction2, out hit, 50))
+            if (Physics.Raycast(RayCastPositions[0].transform.position, transform.forward, out hit, 50))
             {
-                GameObject who = hit.collider.gameObject;
-
                 float hitDistance = Vector3.Distance(RayCastPositions[0].transform.position, hit.point);
                 UpdateScale(hitDistance);
             }
@@ -432,11 +424,11 @@ public class AIController : MonoBehaviour
     /// </summary>
     void Dodge()
     {
-        // isDadge acts as a cooldown: one dodge blocks the next for 1 s until PlayDodge sets it
+        // canDodge acts as a cooldown: one dodge blocks the next for 1 s until PlayDodge sets it
         // back.
-        if (isDadge == true)
+        if (canDodge == true)
         {
-            isDadge = false;
+            canDodge = false;
             StartCoroutine(PlayDodge());
         }
     }
@@ -449,7 +441,7 @@ public class AIController : MonoBehaviour
     {
         gameObject.GetComponent<Animator>().SetTrigger("Dodge");
         yield return new WaitForSeconds(1.0f);
-        isDadge = true;
+        canDodge = true;
     }
 
     /// <summary>
@@ -498,16 +490,16 @@ public class AIController : MonoBehaviour
                 else if (type == animationType.random)
                 {
                     // The integer Range(0, 3) yields 0, 1 or 2 with equal odds.
-                    int temp = Random.Range(0, 3);
-                    if (temp == 0)
+                    int attackChoice = Random.Range(0, 3);
+                    if (attackChoice == 0)
                     {
                         Anim.SetTrigger("TriggerAttack");
                     }
-                    else if (temp == 1)
+                    else if (attackChoice == 1)
                     {
                         Anim.SetTrigger("TriggerAttack1");
                     }
-                    else if (temp == 2)
+                    else if (attackChoice == 2)
                     {
                         Anim.SetTrigger("TriggerAttack2");
                     }
