@@ -15,7 +15,7 @@ public class Controller3DExample : MonoBehaviour {
 	public float runThreshold = 1f;
 	public TrySelection tray;
 
-	private AudioSource pull_sink, unloack_door_sound;
+	private AudioSource pull_sink, unlock_door_sound;
 	public AudioSource footsteps;
 	public Vector3 gravity;
 	public CNAbstractController MovementJoystick;
@@ -54,7 +54,7 @@ public class Controller3DExample : MonoBehaviour {
 	void Start()
 	{
 		pull_sink = GameObject.FindGameObjectWithTag("PullPushSound").GetComponent<AudioSource>();
-		unloack_door_sound = GameObject.FindGameObjectWithTag("LockedDoor").GetComponent<AudioSource>();
+		unlock_door_sound = GameObject.FindGameObjectWithTag("LockedDoor").GetComponent<AudioSource>();
 		// Get the main camera
 		_mainCameraTransform = Camera.main.GetComponent<Transform>();
 		
@@ -78,9 +78,7 @@ public class Controller3DExample : MonoBehaviour {
 			
 			CommonMovementMethod(move);
 			
-			float f = Mathf.Abs(move.z) > Mathf.Abs(move.x) ? Mathf.Abs(move.z) : Mathf.Abs(move.x);
-			
-			f = Mathf.Sqrt(move.z*move.z+ move.x*move.x);
+			float f = Mathf.Sqrt(move.z*move.z+ move.x*move.x);
 			
 			
 			// Dead zone: a stick magnitude below 0.4 counts as no input. For example, 0.3 becomes
@@ -118,9 +116,7 @@ public class Controller3DExample : MonoBehaviour {
 			
 			if(interval%10 == 0)
 			{
-				float f = Mathf.Abs(move.z) > Mathf.Abs(move.x) ? Mathf.Abs(move.z) : Mathf.Abs(move.x);
-				
-				f = Mathf.Sqrt(move.z*move.z+ move.x*move.x);
+				float f = Mathf.Sqrt(move.z*move.z+ move.x*move.x);
 				
 				
 				if(f > 0.0f && f < 0.4f)
@@ -137,9 +133,9 @@ public class Controller3DExample : MonoBehaviour {
 			center.y = 1.0f;
 			
 			// Lifts the hero back up by the overshoot so he never stays below y = 0.
-			if(base.transform.position.y< 0.0f)
+			if(transform.position.y< 0.0f)
 			{
-				base.transform.Translate(0.0f,-base.transform.position.y,0.0f);
+				transform.Translate(0.0f,-transform.position.y,0.0f);
 			}	
 		}
 	}
@@ -341,7 +337,7 @@ public class Controller3DExample : MonoBehaviour {
 		if(DoorToUnlock)
 		{	
 			DoorToUnlock.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
-			unloack_door_sound.Play();
+			unlock_door_sound.Play();
 			Constants.firsttimedoorunlocked = true;
 		}
 	}
