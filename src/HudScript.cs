@@ -169,7 +169,7 @@ public class HudScript : MonoBehaviour {
 		TimeToComplete_Timer = TimeToComplete_Timer + val;
 		// The bar drains the width it has left over the seconds left. With 30 seconds left plus 10
 		// picked up and half the bar left, rate is 0.5/40.
-		rate = (i_timerBar / (TimeToComplete_Timer * 1f));
+		rate = (i_timerBar / TimeToComplete_Timer);
 
 	}	
 	
@@ -226,7 +226,7 @@ public class HudScript : MonoBehaviour {
 	private float i_timerBar;
 	IEnumerator TimerProgress()
 	{
-		rate = (1f / (timeToComplete*1f));
+		rate = (1f / timeToComplete);
 		
 		i_timerBar = 1;
 		while (i_timerBar > 0)
@@ -536,7 +536,7 @@ Constants.isGameOver=true;
 	
 	public void DisableAllEnemies()
 	{
-		GameObject[] Enemies = GameObject.FindGameObjectsWithTag("EnemyTank");
+		GameObject[] Enemies = GameObject.FindGameObjectsWithTag(Constants.TANK3D_TAG_ENEMY);
 	
 		foreach(GameObject Enemy in Enemies)
 		{
@@ -769,7 +769,7 @@ Constants.isGameOver=true;
 			// used timeToComplete, so from then on the count runs from 300 and the bar, restarted
 			// full, drains over those 300 seconds.
 			TimeToComplete_Timer = 300;
-			rate = (i_timerBar / (TimeToComplete_Timer * 1f));
+			rate = (i_timerBar / TimeToComplete_Timer);
 			Invoke("loadAd",10);
 		}
 	}
