@@ -15,12 +15,12 @@ public class CustomTapJoyScript : MonoBehaviour
             AndroidJNI.AttachCurrentThread();
         }
 
-        Dictionary<string, object> previousToken = new Dictionary<string, object>();
+        Dictionary<string, object> connectFlags = new Dictionary<string, object>();
 
         if (Application.platform == RuntimePlatform.Android)
         {
-            previousToken.Add(ENABLE_LOGGING_ANDROID, true);
-            TapjoyPlugin.RequestTapjoyConnect("YOUR_TAPJOY_APP_ID", "YOUR_TAPJOY_SECRET_KEY", previousToken);
+            connectFlags.Add(ENABLE_LOGGING_ANDROID, true);
+            TapjoyPlugin.RequestTapjoyConnect("YOUR_TAPJOY_APP_ID", "YOUR_TAPJOY_SECRET_KEY", connectFlags);
         }
     }
 

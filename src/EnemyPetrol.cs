@@ -7,7 +7,7 @@ public class EnemyPetrol : MonoBehaviour
     private int destPoint = 0;
     NavMeshAgent agent;
     private AIController AiController;
-    private bool flag = true;
+    private bool checkArrival = true;
     private bool EscortingEnemies = false;
     public float movementSpeed = 0.01f;
     public bool CollideToPlayer = false;
@@ -41,7 +41,7 @@ public class EnemyPetrol : MonoBehaviour
     }
     void Update()
     {
-        if (!AiController.is_casual_mode() && !AiController.isNeedToChase && (points.Length > 0) && flag)
+        if (!AiController.is_casual_mode() && !AiController.isNeedToChase && (points.Length > 0) && checkArrival)
         {
             if ((agent != null) && agent.enabled && (agent.remainingDistance < 0.5f))
             {
@@ -59,18 +59,18 @@ public class EnemyPetrol : MonoBehaviour
     {
         if (EscortingEnemies)
         {
-            // A single-point escort never resets flag, so it stays idle after arriving.
-            flag = false;
+            // A single-point escort never resets checkArrival, so it stays idle after arriving.
+            checkArrival = false;
             yield break;
         }
         else
         {
             // Cleared so Update doesn't start another coroutine every frame.
-            flag = false;
+            checkArrival = false;
             GotoNextPoint();
             // Pauses one second at the waypoint before arrival is checked again.
             yield return new WaitForSeconds(1);
-            flag = true;
+            checkArrival = true;
         }
     }
 

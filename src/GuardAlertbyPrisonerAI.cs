@@ -8,7 +8,6 @@ public class GuardAlertbyPrisonerAI : MonoBehaviour
     public Transform targetCellposition;
     bool firsthit = true;
 
-    public GuardAlertbyPrisonerAI() { }
     public void SetupHitCallBack(HealthController controller)
     {
         // Subscribes only once, so repeated setup calls never make OnHit run twice per hit.
@@ -26,16 +25,16 @@ public class GuardAlertbyPrisonerAI : MonoBehaviour
 
             // Guards carry this same component, so every instance in the scene is scanned and
             // matched by id against guardIDs.
-            GuardAlertbyPrisonerAI[] GameObjs = GameObject.FindObjectsOfType<GuardAlertbyPrisonerAI>();
+            GuardAlertbyPrisonerAI[] guards = GameObject.FindObjectsOfType<GuardAlertbyPrisonerAI>();
 
-            foreach (GuardAlertbyPrisonerAI GameObj in GameObjs)
+            foreach (GuardAlertbyPrisonerAI guard in guards)
             {
-                foreach (int gd in guardIDs)
+                foreach (int guardID in guardIDs)
                 {
-                    if (gd == GameObj.id)
+                    if (guardID == guard.id)
                     {
-                        GameObj.gameObject.GetComponent<AIController>().isNeedToChase = true;
-                        GameObj.gameObject.GetComponent<AIController>().isAlert = true;
+                        guard.gameObject.GetComponent<AIController>().isNeedToChase = true;
+                        guard.gameObject.GetComponent<AIController>().isAlert = true;
                     }
                 }
             }

@@ -7,7 +7,7 @@ public class SudoHover : MonoBehaviour
     /// <summary>
     /// True while the bob tweens run; the guards make repeated Stop or Start calls no-ops.
     /// </summary>
-    private bool _stopStart = true;
+    private bool _isHovering = true;
 
     // Start is called before the first frame update
     void Start()
@@ -27,9 +27,9 @@ public class SudoHover : MonoBehaviour
 
     public void StopHover()
     {
-        if (_stopStart)
+        if (_isHovering)
         {
-            _stopStart = false;
+            _isHovering = false;
             // Cancels every LeanTween on this object, leaving it where the bob stopped.
             LeanTween.cancel(gameObject);
         }
@@ -37,9 +37,9 @@ public class SudoHover : MonoBehaviour
 
     public void StartHover()
     {
-        if (!_stopStart)
+        if (!_isHovering)
         {
-            _stopStart = true;
+            _isHovering = true;
             // Offsets count from the current position, so restarting after a mid-swing stop shifts
             // the range.
             LeanTween.moveLocalY(gameObject, transform.localPosition.y - shakevalue, Random.Range(100, 200) / 100f).setLoopPingPong().setEase(LeanTweenType.easeInOutSine);

@@ -6,8 +6,8 @@ public class Yfixing : MonoBehaviour {
 	private bool is_y_set = false;
 	// Use this for initialization
 	void Start () {
-		// Invoke finds the method by this string; renaming setInitailY silently disables locking.
-		Invoke ("setInitailY",3);
+		// Invoke finds the method by this string; renaming setInitialY silently disables locking.
+		Invoke ("setInitialY",3);
 	}
 	
 	// Update is called once per frame
@@ -19,7 +19,7 @@ public class Yfixing : MonoBehaviour {
 	
 	}
 
-	void setInitailY(){
+	void setInitialY(){
 		y = transform.position.y;
 		is_y_set = true;
 	}
